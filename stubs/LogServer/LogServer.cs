@@ -38,24 +38,11 @@ public class LogServer
 		new Thread(Serve) { IsBackground = true }.Start();
 	}
 
-	public void Stop()
-	{
-		listener.Stop();
-	}
-
 	void Serve()
 	{
-		while (listener.IsListening)
+		while (true)
 		{
-			HttpListenerContext context;
-			try
-			{
-				context = listener.GetContext();
-			}
-			catch (HttpListenerException)
-			{
-				return;
-			}
+			HttpListenerContext context = listener.GetContext();
 			string action = context.Request.QueryString["action"];
 			NameValueCollection fields = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
 			string line = action;

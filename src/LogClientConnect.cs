@@ -483,6 +483,7 @@ else
 		{
 			Debug.Log("error is :" + www.error);
 		}
+		www.Dispose();
 	}
 #endregion
 }

@@ -152,12 +152,14 @@ namespace UnityEngine
 	/* ------------------------------------
 	 * WWW: posts the form (application/x-www-form-urlencoded) with HttpClient.
 	 * error is null on success, else the failure or the HTTP status.
+	 * Dispose releases the response.
 	 * ------------------------------------
 	 */
-	public class WWW
+	public class WWW : IDisposable
 	{
 		private static HttpClient client = new HttpClient();
 		private Task request;
+		private HttpResponseMessage response;
 
 		public string text;
 		public string error;
@@ -176,7 +178,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				HttpResponseMessage response = await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
+				response = await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
 				text = await response.Content.ReadAsStringAsync();
 				if (!response.IsSuccessStatusCode)
 				{
@@ -186,6 +188,14 @@ namespace UnityEngine
 			catch (Exception e)
 			{
 				error = e.Message;
+			}
+		}
+
+		public void Dispose()
+		{
+			if (response != null)
+			{
+				response.Dispose();
 			}
 		}
 	}

@@ -21,8 +21,6 @@ public class LogClientConnect : MonoBehaviour
 	// Game Code
 	private bool bFirstSplash;
 	private string giftcode;
-
-    private static Dictionary<string, int> jh;
 	
 	/* ------------------------------------
 	 * Awake

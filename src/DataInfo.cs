@@ -142,12 +142,3 @@ public class Pet_info
 	public int extra_type;
 	public float extra_value;
 }
-
-// LogClientConnect creates these for a gift code's answer and does not use them yet.
-public class Gift_Return
-{
-}
-
-public class Gift_info
-{
-}

@@ -428,8 +428,7 @@ else
 			
 		if (www.error == null)
 		{
-			string ret = www.text;
-			JSONNode data = JSON.Parse(ret);
+			JSONNode data = JSON.Parse(www.text);
 			
 			Debug.Log(action + "*****" + www.text);
 			
@@ -449,9 +448,6 @@ else
 				
 				case  "game_code":
 							
-					Gift_Return gift_return = new Gift_Return();
-					List<Gift_info> gifts_info = new List<Gift_info>();
-					Gift_info gift_info = new Gift_info();
 					string status = data["status"].ToString();
 					if (!status.Equals("1"))
 					{

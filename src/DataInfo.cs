@@ -30,7 +30,7 @@ public class Rank_info
 
 public class Config_info
 {
-	public int store_update_stauts;
+	public int store_update_status;
 	public int pay_update_status;
 	public Store_info store_update_info;
 	public Pay_info pay_update_info;
@@ -83,7 +83,7 @@ public class Ticket_price
 {
 	public int type;
 	public int value;
-	public int tikcet;
+	public int ticket;
 }
 
 public class Role_price

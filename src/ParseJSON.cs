@@ -65,13 +65,13 @@ public class ParseJSON : MonoBehaviour
 		
 		Config_info config_info = new Config_info();
 		
-		int store_update_stauts = System.Convert.ToInt32(data["store_update_status"].ToString());
-		config_info.store_update_stauts = store_update_stauts;
+		int store_update_status = System.Convert.ToInt32(data["store_update_status"].ToString());
+		config_info.store_update_status = store_update_status;
 		
 		int pay_update_status = System.Convert.ToInt32(data["pay_update_status"].ToString());
 		config_info.pay_update_status = pay_update_status;
 		
-		if (store_update_stauts == 1)
+		if (store_update_status == 1)
 		{
 			Store_info store_info = new Store_info();
 			
@@ -220,7 +220,7 @@ public class ParseJSON : MonoBehaviour
 		
 		ticket_price.type = System.Convert.ToInt32(data["type"].ToString());
 		ticket_price.value = System.Convert.ToInt32(data["value"].ToString());
-		ticket_price.tikcet = System.Convert.ToInt32(data["ticket"].ToString());
+		ticket_price.ticket = System.Convert.ToInt32(data["ticket"].ToString());
 		
 		return ticket_price;
 	}

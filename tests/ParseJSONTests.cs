@@ -37,12 +37,12 @@ public class ParseJSONTests
 				""pet_price"":[{""id"":5,""name"":""cat"",""show_name"":""Cat"",""qua"":""A"",""max_lv"":6,""own_type"":2,""own_value"":30,""skill_type"":1,""skill_desc"":""luck"",""max_skill_value"":2.5,
 					""pet_level_price"":[{""lv"":1,""type"":2,""value"":10,""skill_value"":0.5}]}]},
 			""pay_update_info"":{""version_id"":4,""gem_price"":[{""gem"":60,""pay"":6.5,""pic"":""g1""}],""role_gem_price"":[{""role_id"":2,""pay"":12,""pic"":""r2""}]}}");
-		Assert.Equal(1, config.store_update_stauts);
+		Assert.Equal(1, config.store_update_status);
 		Store_info store = config.store_update_info;
 		Assert.Equal(8, store.version_id);
 		Assert.Equal(20, store.buff_price[0].value);
 		Assert.Equal(600, store.coin_price[0].coin);
-		Assert.Equal(5, store.ticket_price[0].tikcet);
+		Assert.Equal(5, store.ticket_price[0].ticket);
 		Role_price role = store.role_price[0];
 		Assert.Equal(new object[]{ 2, 10, 500, "dash", 4, 1.5f, 0.3f }, new object[]{ role.id, role.max_lv, role.own_value, role.skill_desc, role.max_hp, role.max_skill_value, role.max_coin_add });
 		Assert.Equal(new[]{ 1, 2 }, role.role_level_price.ConvertAll(level => level.lv));
@@ -56,7 +56,7 @@ public class ParseJSONTests
 
 		// A status other than 1 leaves that part empty
 		config = Parser().Parse_Config_info("{\"store_update_status\":0,\"pay_update_status\":0}");
-		Assert.Equal(new object[]{ 0, 0, null, null }, new object[]{ config.store_update_stauts, config.pay_update_status, config.store_update_info, config.pay_update_info });
+		Assert.Equal(new object[]{ 0, 0, null, null }, new object[]{ config.store_update_status, config.pay_update_status, config.store_update_info, config.pay_update_info });
 	}
 
 	[Fact]

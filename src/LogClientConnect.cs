@@ -313,16 +313,14 @@ public class LogClientConnect : MonoBehaviour
         dGA.Add("gift_num", GameData.powerPackPurchasePerGame + string.Empty);
         if (!GameState.isPKMode)
         {
-       
-        TalkingDataGA.OnEvent("endless_mode_end", dGA);
+            TalkingDataGA.OnEvent("endless_mode_end", dGA);
 
-		StartCoroutine(POST("log_endless", post));
-}
-else
-{
-  
-    TalkingDataGA.OnEvent("pk_mode_end", dGA);
-}
+            StartCoroutine(POST("log_endless", post));
+        }
+        else
+        {
+            TalkingDataGA.OnEvent("pk_mode_end", dGA);
+        }
     }
 	
 	
@@ -344,7 +342,8 @@ else
 		StartCoroutine(POST("log_stage", post));
 		
 		Debug.Log("unity function LogStage" 
-				+ "\nuuid:" + device_uuid + ", channel:" + app_channel + ", device:" + device_name);}
+				+ "\nuuid:" + device_uuid + ", channel:" + app_channel + ", device:" + device_name);
+    }
 #endregion
 
 
@@ -469,7 +468,7 @@ else
 					break;
 					
 				default:
-							Debug.Log("DEFAULT");
+					Debug.Log("DEFAULT");
 					break;
 			}
 		}
